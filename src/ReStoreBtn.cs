@@ -1,0 +1,28 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ReStoreBtn : BaseUpdateBtn
+{
+    public ReStoreBtn(int index, GameObject _btnGO, UpdateBtnInfo _btnInfo, Sprite unChooseSP, Sprite chooseSP) 
+        : base(index, _btnGO, _btnInfo, unChooseSP, chooseSP)
+    {
+        sendType = SendType.None;
+        isUnEnough = false;
+        // The on/off sprite follows IsVibrate.
+        SettingBtnValue(Singleton<GlobalValueMgr>.Instance.IsVibrate, new Vector2(180, 220));
+    }
+
+    public override void RefreshBtnInfo()
+    {
+       
+    }
+
+    public override void RefreshBtnImg(long curGold)
+    {
+     
+    }
+
+    protected override void OnUpdateBtnClick()
+    {
+    }
+}
