@@ -6,7 +6,7 @@ using UnityEngine;
 public enum BtnType
 {
     /// <summary>
-    /// Order sets the values; CreateUpdateBtn has no case for RemoveAd or ReStore.
+    /// Order sets the values.
     /// </summary>
     Speed,//加速
     CoinUpdateBtn,//加钱

@@ -345,8 +345,7 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
 
     private void OnScrollChange(params object[] objs)
     {
-        // interval is never assigned here, so this scrolls to 0 for any index; objs[0] must be a
-        // boxed int.
+        // interval is set in CoDelay once the rows are laid out; objs[0] must be a boxed int.
         updateBtnSR.DOHorizontalNormalizedPos(interval * (int)objs[0], 0.5f);
     }
 
@@ -507,6 +506,16 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
                     baseUpdateBtn = creator9.CreateGradeBtn(i , go , Singleton<UpdateBtnMgr>.Instance.btnInfoList[i] , rankSP , rankSP);
                     settingBtnCount ++;
                     break;
+                case BtnType.RemoveAd:
+                    Creator creator6 = new RemoveADFactory();
+                    baseUpdateBtn = creator6.CreateGradeBtn(i, go, Singleton<UpdateBtnMgr>.Instance.btnInfoList[i], unRemoveADSP, removeADSP);
+                    settingBtnCount ++;
+                    break;
+                case BtnType.ReStore:
+                    Creator creator8 = new ReStoreBtnFactory();
+                    baseUpdateBtn = creator8.CreateGradeBtn(i, go, Singleton<UpdateBtnMgr>.Instance.btnInfoList[i], unRestoreSP, reStoreSP);
+                    settingBtnCount ++;
+                    break;
             }
 
             if (baseUpdateBtn != null)
@@ -516,8 +525,7 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
             }
             else
             {
-                // Types with no case here, such as RemoveAd and ReStore, leave an unused clone and
-                // log this error.
+                // Types with no case here leave an unused clone and log this error.
                 Debug.LogError("Add BtnType in "+i+"Is Null");
             }
         }
@@ -529,6 +537,8 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
     private IEnumerator CoDelay()
     {
         yield return null;
+        // Same fraction of the content width per row as TagBtnMgr.CalcuItemInterval.
+        interval = (gridLayout.cellSize.x + gridLayout.spacing.x) / Mathf.Abs(contentRect.sizeDelta.x);
         Send.SendMsg(SendType.CompleteGrade);
     }
 

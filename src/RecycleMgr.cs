@@ -70,8 +70,8 @@ public class RecycleMgr : Singleton<RecycleMgr>
         {
             // Slicing and physics components are removed first, so the piece neither splits nor
             // falls while it tweens.
-            Destroy(child.GetComponent<SlicedSprite>());
-            Destroy(child.GetComponent<Rigidbody2D>());
+            UnityEngine.Object.Destroy(child.GetComponent<SlicedSprite>());
+            UnityEngine.Object.Destroy(child.GetComponent<Rigidbody2D>());
             // SetUpdate(true) runs the tween on unscaled time. A piece at x = 0 takes the right
             // path.
             Tweener tw = child.transform.DOPath(child.transform.position.x >= 0 ? childPosR : childPosL, 0.5f).

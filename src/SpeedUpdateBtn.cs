@@ -108,7 +108,7 @@ public class SpeedUpdateBtn : BaseUpdateBtn
         // Stops any earlier countdown so only one coroutine ever restores the speed.
         if (CoSpeed != null)
         {
-            base.CoDelegator.StopCoroutineEx(CoSpeed);
+            CoDelegator.StopCoroutineEx(CoSpeed);
         }
         Speed();     
     }

@@ -27,6 +27,7 @@ public class TimeMgr : Singleton<TimeMgr> {
         m_lastTime = long.Parse(LocalSave.GetString(LAST_TIME, GetTimeStamp(true).ToString()));
         long curTime = GetTimeStamp(true);
         float deltaTime = curTime - LastTime;
+        Send.RegisterMsg(SendType.QuitGame, OnQuitGame);
         //第一次打开游戏不需要计算离线状态
         if (LocalSave.GetInt(AchievementType.GameTimes, 0) == 0) {
             return;
@@ -37,8 +38,6 @@ public class TimeMgr : Singleton<TimeMgr> {
         deltaTime = deltaTime > maxTime ? maxTime : deltaTime;
         //每50s领取一份
         Send.SendMsg(SendType.CollectionGold, deltaTime / 50f);
-
-        Send.RegisterMsg(SendType.QuitGame, OnQuitGame);
     }
 
     public void Clear() {
