@@ -50,10 +50,7 @@ public class GradeMgr : Singleton<GradeMgr>
     {
         Send.SendMsg(SendType.GradeChange, 0, m_curGrade);
         Send.SendMsg(SendType.ExpChange, 0L, m_exp, NeedExp);
-        if (m_exp >= NeedExp)
-        {
-            Send.SendMsg(SendType.CanLevelUp);
-        }
+        CheckCanLevelUp();
     }
 
     private void InitMsg()
@@ -68,6 +65,17 @@ public class GradeMgr : Singleton<GradeMgr>
         Send.UnregisterMsg(SendType.LevelUpClick, OnLevelUpClick);
     }
 
+    /// <summary>
+    /// CanLevelUp goes out whenever the experience suffices for the grade.
+    /// </summary>
+    private void CheckCanLevelUp()
+    {
+        if (m_exp >= NeedExp)
+        {
+            Send.SendMsg(SendType.CanLevelUp);
+        }
+    }
+
     #region 监听
     private void OnAddGradeExp(params object[] objs)
     {
@@ -76,10 +84,7 @@ public class GradeMgr : Singleton<GradeMgr>
         m_exp += deltaExp;
         LocalSave.SetString(GRADE_EXP, m_exp.ToString());
         Send.SendMsg(SendType.ExpChange, deltaExp, m_exp, NeedExp);
-        if (m_exp >= NeedExp)
-        {
-            Send.SendMsg(SendType.CanLevelUp);
-        }
+        CheckCanLevelUp();
     }
 
     private void OnLevelUpClick(params object[] objs)
@@ -92,6 +97,7 @@ public class GradeMgr : Singleton<GradeMgr>
         LocalSave.SetString(GRADE_EXP, m_exp.ToString());
         Send.SendMsg(SendType.GradeChange, 1, m_curGrade);
         Send.SendMsg(SendType.ExpChange, -spent, m_exp, NeedExp);
+        CheckCanLevelUp();
     }
     #endregion
 }

@@ -232,6 +232,7 @@ internal static class Engine
         UpdateAll("Update");
         RunCoroutines();
         UpdateAll("LateUpdate");
+        RunStarts(); // as Unity's next fixed step: behaviours made this frame start before their first physics message
         Physics2D.Step(deltaTime);
         UI.LayoutPass.Run();
         RunSceneLoads();
