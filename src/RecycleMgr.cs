@@ -103,18 +103,19 @@ public class RecycleMgr : Singleton<RecycleMgr>
         UnityEngine.Object.DestroyImmediate(child);
         // With addcoinCount 10, a normal piece pays 10 and a special-box piece pays 20.
         Send.SendMsg(SendType.AddGold, Singleton<GlobalValueMgr>.Instance.addcoinCount * param);
+        long mul = param;
         Tweener tw = theGold.transform.DOPath(coinPos, 0.5f).SetUpdate(true)
         .OnComplete(() =>
         {
-            ReturnGold(theGold);
+            ReturnGold(theGold, mul);
         });
     }
 
-    private void ReturnGold(GameObject GO)
+    private void ReturnGold(GameObject GO, long mul)
     {
         Singleton<ObjectPool>.Instance.Return(GO);
-        // Gives 5 experience per coin, or 10 when param is 2.
-        Send.SendMsg(SendType.AddGradeExp, EXP * (int)param);
+        // Gives 5 experience per coin, or 10 for a special box's coin.
+        Send.SendMsg(SendType.AddGradeExp, EXP * (int)mul);
     }
 
     private IEnumerator SlinceSPBox()
