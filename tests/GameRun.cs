@@ -7,11 +7,12 @@ using System.Text.RegularExpressions;
 
 public static class GameRun
 {
-    /// <summary>A new empty save folder.</summary>
-    public static string NewSave()
+    /// <summary>A new save folder holding the given prefs, as (kind, key, value) triples.</summary>
+    public static string NewSave(params string[] prefs)
     {
         string dir = Path.Combine(Path.GetTempPath(), "slice-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
+        for (int i = 0; i + 2 < prefs.Length; i += 3) SetPref(dir, prefs[i], prefs[i + 1], prefs[i + 2]);
         return dir;
     }
 

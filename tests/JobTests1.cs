@@ -13,13 +13,6 @@ public class JobTests1
     const string Row = "UpdateItem(Clone)";
     record Ent(string Name, string Sprite, double X, double Y);
 
-    static string Save(params string[] prefs)
-    {
-        string s = GameRun.NewSave();
-        for (int i = 0; i + 2 < prefs.Length; i += 3) GameRun.SetPref(s, prefs[i], prefs[i + 1], prefs[i + 2]);
-        return s;
-    }
-
     static double D(string v) => double.Parse(v, CultureInfo.InvariantCulture);
     static string Frames(int n, string cmd) => string.Concat(Enumerable.Repeat("wait 0.0333\n" + cmd + "\n", n));
     // A quick right-to-left swipe at screen height y (three points, two frames apart).
@@ -44,7 +37,7 @@ public class JobTests1
     [Fact]
     public void Start_LoadingThenMainWindowWithGradeGoldRowsKnivesAndFallingBoxes()
     {
-        string o = GameRun.RunPlaying(Save("i", "LOCKLEVEL_1", "1", "s", "Gold", "250"), "wait 0.0333\nscreen UIRoot\nwait 1\nscreen\nscreen PropSpawn\n");
+        string o = GameRun.RunPlaying(GameRun.NewSave("i", "LOCKLEVEL_1", "1", "s", "Gold", "250"), "wait 0.0333\nscreen UIRoot\nwait 1\nscreen\nscreen PropSpawn\n");
         string[] screens = Regex.Split(o, "(?m)^Main Camera ");
         Assert.Contains("UIRoot\n  LoadingWindow\n", screens[0]);
         Assert.Contains("sliderLoading value=", screens[0]);
@@ -68,7 +61,7 @@ public class JobTests1
     public void Boxes_ThreeEachCubeIntervalAtGrade10_CappedAt40_SpecialOnLevelUpAndAt30s()
     {
         // Grade 10 drops three a spawn; the cube row at level 15 drops them every 0.2 s (6-7 frames).
-        string o = GameRun.RunPlaying(Save("i", "Grade", "10", "s", "GradeExp", "1100", "i", "4", "15"),
+        string o = GameRun.RunPlaying(GameRun.NewSave("i", "Grade", "10", "s", "GradeExp", "1100", "i", "4", "15"),
             Frames(150, "screen PropSpawn") + "click btnLevelUp\nscreen PropSpawn\nwait 24.7\n" + Frames(24, "screen PropSpawn"));
         var shots = Shots(o);
         int first = shots.FindIndex(s => s.Count > 0);
@@ -89,7 +82,7 @@ public class JobTests1
     [Fact]
     public void Knives_BounceInsideTheWallsAndCutBoxesIntoPieces()
     {
-        string o = GameRun.RunPlaying(Save(), string.Concat(Enumerable.Repeat("wait 0.5\nscreen Knife0(Clone)\n", 60)) + "screen PropSpawn\nscreen txtAcCoin\n");
+        string o = GameRun.RunPlaying(GameRun.NewSave(), string.Concat(Enumerable.Repeat("wait 0.5\nscreen Knife0(Clone)\n", 60)) + "screen PropSpawn\nscreen txtAcCoin\n");
         var p = Regex.Matches(o, @"Knife0\(Clone\) pos=\(([-\d.]+),([-\d.]+)\)").Select(m => (x: D(m.Groups[1].Value), y: D(m.Groups[2].Value))).ToArray();
         Assert.Equal(60, p.Length);
         Assert.All(p, k => { Assert.InRange(k.x, -4.9, 4.9); Assert.InRange(k.y, -3.6, 6.1); }); // walls -4.6/4.6, -3.3/5.8
@@ -102,7 +95,7 @@ public class JobTests1
     public void Swipe_ThePointerDraggedAcrossABoxCutsIt()
     {
         // The first box, just dropped, is cut at world y 6.55 by a leftward swipe.
-        string o = GameRun.RunPlaying(Save(), "wait 0.1\nscreen PropSpawn\n" + Swipe(1615) + "screen PropSpawn\nwait 1.5\nscreen PropSpawn\nscreen txtAcCoin\n");
+        string o = GameRun.RunPlaying(GameRun.NewSave(), "wait 0.1\nscreen PropSpawn\n" + Swipe(1615) + "screen PropSpawn\nwait 1.5\nscreen PropSpawn\nscreen txtAcCoin\n");
         var shots = Shots(o);
         Assert.NotEmpty(shots[0]);
         double x0 = shots[0].Min(e => e.X);
@@ -116,7 +109,7 @@ public class JobTests1
     public void Coins_SmallPiecesFlyOffAndPayTheYield_TwiceWithPlusTextForASpecialBox()
     {
         // Coin row at level 6 yields 7. The level-up drops a special box, which the swipe cuts near its top.
-        string s = Save("s", "GradeExp", "100", "i", "3", "6");
+        string s = GameRun.NewSave("s", "GradeExp", "100", "i", "3", "6");
         string o = GameRun.RunPlaying(s, "wait 0.5\nclick btnLevelUp\n" + Swipe(1635) + Frames(15, "screen txtAcCoin") + "screen Pool\n" +
             Frames(15, "screen txtAcCoin") + "wait 0.2\nscreen spAdd\nscreen sliderGrade\nscreen " + Row + "[2]/txtLevel\n");
         Assert.Matches(@"Pool pos=.*\n  Gold\(Clone\) sprite=Gold", o);   // the coin flying to the counter
@@ -134,7 +127,7 @@ public class JobTests1
     public void Gold_CounterCountsUpShortTotalFollowsAndGoldIsKeptForTheNextStart()
     {
         // The coin row at level 99 yields 100: the swiped box's coin makes the counter count up.
-        string s = Save("s", "Gold", "5000", "i", "3", "99", "i", "8", "3");   // offline row costs 1,600
+        string s = GameRun.NewSave("s", "Gold", "5000", "i", "3", "99", "i", "8", "3");   // offline row costs 1,600
         string o = GameRun.RunPlaying(s, "wait 0.1\n" + Swipe(1615) + Frames(24, "screen txtCoin\nscreen txtAcCoin") +
             $"click {Row}[7]/btnUpdate\nscreen txtAcCoin\nwait 1\nscreen txtCoin\n");
         long[] coin = Texts(o, "txtCoin").Select(Num).ToArray();
@@ -153,7 +146,7 @@ public class JobTests1
     public void Grade_ExperienceFillsSlider_LevelUpLights_TapRaisesGradeLabelAndBoxesASpawn()
     {
         // Grade 4 (label 5) needs 500; the swiped box's coin brings the last 5 experience.
-        string o = GameRun.RunPlaying(Save("i", "Grade", "4", "s", "GradeExp", "495"),
+        string o = GameRun.RunPlaying(GameRun.NewSave("i", "Grade", "4", "s", "GradeExp", "495"),
             "wait 0.1\nscreen PropSpawn\nscreen sliderGrade\nscreen btnLevelUp\n" + Swipe(1615) +
             "wait 1.5\nscreen sliderGrade\nscreen btnLevelUp\nscreen imgSliderBG\nclick btnLevelUp\nscreen sliderGrade\nscreen btnLevelUp\n" +
             Frames(64, "screen PropSpawn"));
@@ -168,7 +161,7 @@ public class JobTests1
     [Fact]
     public void Upgrades_BuyingTakesCostRaisesLevelAndValue_CubeMaxAt15_UnaffordableDoesNothing()
     {
-        string s = Save("s", "Gold", "30000", "i", "3", "15", "i", "4", "14");
+        string s = GameRun.NewSave("s", "Gold", "30000", "i", "3", "15", "i", "4", "14");
         string[] rows = { Row + "[2]", Row + "[3]", Row + "[7]" };   // coin, cube, offline
         string show = string.Concat(rows.Select(r => "screen " + r + "\n"));
         string o = GameRun.RunPlaying(s, "wait 0.3\n" + show + $"click {rows[1]}/btnUpdate\nclick {rows[2]}/btnUpdate\nclick {rows[0]}/btnUpdate\n" +
@@ -186,7 +179,7 @@ public class JobTests1
     public void Skins_LockedShowsLevel_NextUnlocksByAdAfterThePrevious_KnifeAppears_BuyingRaisesSpeed()
     {
         string gear = Row + "[5]", blade = Row + "[6]";
-        string o = GameRun.RunPlaying(Save("s", "Gold", "1000"), $"wait 0.3\nscreen {gear}\nscreen {blade}\nscreen Knife\n" +
+        string o = GameRun.RunPlaying(GameRun.NewSave("s", "Gold", "1000"), $"wait 0.3\nscreen {gear}\nscreen {blade}\nscreen Knife\n" +
             $"click {blade}/btnUpdate\nclick {gear}/btnUpdate\nscreen {gear}\nscreen {blade}\nscreen Knife\nclick {gear}/btnUpdate\nscreen {gear}\nscreen txtAcCoin\n");
         string[] parts = Regex.Split(o, @"(?m)^Knife pos=");
         Assert.Matches("imgGoods sprite=1\n.*\n.*\n    imgAd\n", parts[0]);                // Gear: by ad, Saw is unlocked
@@ -204,7 +197,7 @@ public class JobTests1
     public void Skins_ReachingASkinsGradeUnlocksItWithoutAnAd()
     {
         // Grade 1 -> 2 opens Gear (unlock level 2): on the next gold change its knife comes, no ad.
-        string s = Save("i", "Grade", "1", "s", "GradeExp", "200");
+        string s = GameRun.NewSave("i", "Grade", "1", "s", "GradeExp", "200");
         string o = GameRun.RunPlaying(s, "wait 0.1\nclick btnLevelUp\n" + Swipe(1615) + $"wait 1.5\nscreen Knife\nscreen {Row}[5]\nscreen {Row}[6]\n");
         Assert.DoesNotContain("[ad]", o);
         Assert.Contains("Knife1(Clone)", o);
@@ -218,7 +211,7 @@ public class JobTests1
     public void Swipe_OnATallScreenTheCameraFollowsTheAspect()
     {
         // 1080x2400 (width/height 0.45) takes RefAnim row 2, 11.7 units half height: world y 6.55 is at 1872 px.
-        string o = GameRun.RunPlaying(Save(), "wait 0.1\n" + Swipe(1872) + "screen PropSpawn\nwait 1.5\nscreen txtAcCoin\n", "1080x2400");
+        string o = GameRun.RunPlaying(GameRun.NewSave(), "wait 0.1\n" + Swipe(1872) + "screen PropSpawn\nwait 1.5\nscreen txtAcCoin\n", "1080x2400");
         Assert.True(Shots(o)[0].Count >= 2, "cut into pieces");
         Assert.True(Num(Texts(o, "txtAcCoin").Last()) >= 1, "its small piece paid a coin");
     }

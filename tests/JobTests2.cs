@@ -10,13 +10,6 @@ public class JobTests2
 {
     const string Row = "UpdateItem(Clone)";
 
-    static string Save(params string[] prefs)
-    {
-        string s = GameRun.NewSave();
-        for (int i = 0; i + 2 < prefs.Length; i += 3) GameRun.SetPref(s, prefs[i], prefs[i + 1], prefs[i + 2]);
-        return s;
-    }
-
     static double D(string v) => double.Parse(v, CultureInfo.InvariantCulture);
 
     static int Count(string o, string pattern) => Regex.Matches(o, pattern).Count;
@@ -37,7 +30,7 @@ public class JobTests2
     [Fact]
     public void Speed_AdBoostsTheKnivesForItsTimeWithCountdownThenBackTo1()
     {
-        string o = GameRun.RunPlaying(Save(), "wait 4\n" + KnifeFrame +
+        string o = GameRun.RunPlaying(GameRun.NewSave(), "wait 4\n" + KnifeFrame +
             $"click {Row}[0]/btnUpdate\nclick {Row}[0]/btnUpdate\nwait 10\nscreen {Row}[0]/txtTime\n" + KnifeFrame +
             $"wait 51\nscreen {Row}[0]/txtTime\n" + KnifeFrame);
         Assert.Equal(1, Count(o, @"\[ad\] video -3\n")); // a second tap while it runs shows no ad
@@ -50,7 +43,7 @@ public class JobTests2
     [Fact]
     public void Settings_SoundAndVibrationToggleShowAndAreKept_RankClicks_AdRowsShown()
     {
-        string s = Save();
+        string s = GameRun.NewSave();
         string o = GameRun.RunPlaying(s, $"wait 1\nscreen {Row}[11]\nscreen {Row}[12]\nclick {Row}[10]/btnUpdate\n" +
             $"click {Row}[8]/btnUpdate\nclick {Row}[9]/btnUpdate\nclick {Row}[10]/btnUpdate\nwait 31\nscreen {Row}[8]\nscreen {Row}[9]\n");
         Assert.DoesNotContain("[error]", o);
@@ -71,7 +64,7 @@ public class JobTests2
     public void TabsAndMenus_TabScrollsAndLights_DragLightsSectionInView_MenuBadgeAndScroll()
     {
         // 250 gold affords the saw and offline rows (skin menu), off screen, and the coin and cube rows, on screen.
-        string o = GameRun.RunPlaying(Save("s", "Gold", "250"),
+        string o = GameRun.RunPlaying(GameRun.NewSave("s", "Gold", "250"),
             "wait 1\nscreen btnSkin\nscreen btnUpdate\nclick btnSkin\nscreen btnSkin\nwait 1\n" +
             "drag UpdateBtnPanel -20\nscreen TagGrade\ndrag UpdateBtnPanel 40\nscreen TagAssist\n" + // at the saw row, the grade section's first
             "click btnSetting\nwait 1\nscreen btnSetting\ndrag UpdateBtnPanel 700\nscreen TagAssist\nscreen btnSetting\n");
@@ -84,7 +77,7 @@ public class JobTests2
     [Fact]
     public void OfflineReward_AfterTheFirstSessionQuit_ShownCappedAndPaidOnceOrTwice()
     {
-        string s = Save();
+        string s = GameRun.NewSave();
         string o = GameRun.RunPlaying(s, "wait 1\nscreen CollectionPanel\n");
         Assert.Contains("[screen] CollectionPanel is inactive", o); // the first start pays nothing
         long quit = long.Parse(GameRun.GetPref(s, "LastTime") ?? "0");     // saved by the first session's quit
@@ -109,7 +102,7 @@ public class JobTests2
     [Fact]
     public void Chest_After30sCountsDown10s_TapOpensTheCollectionPanel()
     {
-        string o = GameRun.RunPlaying(Save(), "wait 29.5\nscreen btnOpenCollection\nwait 1\nscreen btnOpenCollection\nwait 5\n" +
+        string o = GameRun.RunPlaying(GameRun.NewSave(), "wait 29.5\nscreen btnOpenCollection\nwait 1\nscreen btnOpenCollection\nwait 5\n" +
             "screen btnOpenCollection\nclick btnOpenCollection\nscreen CollectionPanel\nscreen txtAcCoin\nclick btnCollection\nscreen txtAcCoin\n" +
             "wait 55\nscreen btnOpenCollection\n");
         Assert.Contains("[screen] btnOpenCollection is inactive\n[vibrate]\nbtnOpenCollection\n  imgOpenCollection fill=", o);
@@ -126,7 +119,7 @@ public class JobTests2
     [Fact]
     public void Tutorial_FirstStartPausesUntilTapped_NeverAgain()
     {
-        string s = Save();
+        string s = GameRun.NewSave();
         string o = GameRun.Run(s, "wait 1\nscreen imgTeach\nscreen Knife0(Clone)\nwait 5\nscreen Knife0(Clone)\nclick btnTeach\nwait 1\nscreen imgTeach\nscreen Knife0(Clone)\n");
         Assert.Contains("imgTeach\n  btnTeach\n    txt text=\"SWIPE TO SLICE - TAP TO START\"", o);
         string[] pos = Regex.Matches(o, @"Knife0\(Clone\) pos=\S+").Select(m => m.Value).ToArray();
@@ -139,7 +132,7 @@ public class JobTests2
     [Fact]
     public void Reload_After300s_TheBattleGoesOnWithTheSameGradeGoldAndKnives()
     {
-        string s = Save("s", "Gold", "50000", "i", "Grade", "3", "i", "LOCKLEVEL_1", "1");
+        string s = GameRun.NewSave("s", "Gold", "50000", "i", "Grade", "3", "i", "LOCKLEVEL_1", "1");
         string o = GameRun.RunPlaying(s, "wait 301\nscreen\n" + KnifeFrame);
         Assert.Equal("2", GameRun.GetPref(s, "GameTimes")); // the battle started again after the reload
         Assert.DoesNotContain("[error]", o);
@@ -156,7 +149,7 @@ public class JobTests2
     public void Language_RowDescriptionsFollowTheSystemLanguage()
     {
         string cmds = $"wait 1\nscreen {Row}[0]/txtDesc\nscreen {Row}[2]/txtDesc\nscreen {Row}[12]/txtDesc\n";
-        Assert.Contains("\"双倍速度\"\ntxtDesc text=\"金币收益\"\ntxtDesc text=\"恢复购买\"", GameRun.RunPlaying(Save(), cmds, lang: "zh_CN.UTF-8"));
-        Assert.Contains("\"Speed x2\"\ntxtDesc text=\"Coin value\"\ntxtDesc text=\"Restore\"", GameRun.RunPlaying(Save(), cmds));
+        Assert.Contains("\"双倍速度\"\ntxtDesc text=\"金币收益\"\ntxtDesc text=\"恢复购买\"", GameRun.RunPlaying(GameRun.NewSave(), cmds, lang: "zh_CN.UTF-8"));
+        Assert.Contains("\"Speed x2\"\ntxtDesc text=\"Coin value\"\ntxtDesc text=\"Restore\"", GameRun.RunPlaying(GameRun.NewSave(), cmds));
     }
 }
