@@ -37,6 +37,8 @@ public class LoadSceneMgr : Singleton<LoadSceneMgr> {
         // Unity finishes this load on the next frame, so the state switch happens before the new
         // scene is in place.
         SceneManager.LoadScene(sceneName);
+        Singleton<KnifeCreateMgr>.Instance.knifeDic.Clear();
+        Singleton<ObjectPool>.Instance.poolDic.Clear();
         Singleton<GameStateMgr>.Instance.SwitchState(nextState);
     }
 

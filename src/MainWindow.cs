@@ -335,8 +335,9 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
         btnOpenCollection.transform.localScale = Vector3.one;
         imgOpenCollection.fillAmount = 1;
         btnOpenCollection.gameObject.SetActive(true);
-        // SetUpdate(true) uses unscaled time, so the 10-second countdown runs even while timeScale
-        // is 0.
+        // The earlier countdown is killed so its completion can't hide this button. SetUpdate(true)
+        // uses unscaled time, so the 10-second countdown runs even while timeScale is 0.
+        imgOpenCollection.DOKill();
         imgOpenCollection.DOFillAmount(0, 10).SetUpdate(true).OnComplete(() =>
         {
             btnOpenCollection.gameObject.SetActive(false);
@@ -537,8 +538,8 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
     private IEnumerator CoDelay()
     {
         yield return null;
-        // Same fraction of the content width per row as TagBtnMgr.CalcuItemInterval.
-        interval = (gridLayout.cellSize.x + gridLayout.spacing.x) / Mathf.Abs(contentRect.sizeDelta.x);
+        // Same normalized position per row as TagBtnMgr.CalcuItemInterval.
+        interval = (gridLayout.cellSize.x + gridLayout.spacing.x) / (contentRect.rect.width - updateBtnSR.viewport.rect.width);
         Send.SendMsg(SendType.CompleteGrade);
     }
 

@@ -117,9 +117,10 @@ public class TagBtnMgr : MonoBehaviour {
         int gradeBtnNum = BaseWindowWrapper<MainWindow>.Instance.gradeBtnCount;
         int settingBtnNum = BaseWindowWrapper<MainWindow>.Instance.settingBtnCount;
 
-        // Fraction of content width per cell. Example: cell 200, spacing 20, content 2200 gives
-        // 0.1, so 3 speed buttons put assistPos at 0.3.
-        interval = (gridLayout.cellSize.x + gridLayout.spacing.x) / Mathf.Abs(contentRect.sizeDelta.x);
+        // Normalized position per cell; the position spans the content width less the viewport
+        // width. Example: cell 200, spacing 20, content 2200, viewport 1100 gives 0.2, so 3 speed
+        // buttons put assistPos at 0.6.
+        interval = (gridLayout.cellSize.x + gridLayout.spacing.x) / (contentRect.rect.width - scrollRect.viewport.rect.width);
         
         speedPos = 0;
         assistPos = speedBtnNum * interval;

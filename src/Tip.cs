@@ -15,6 +15,8 @@ public class Tip : MonoBehaviour
 
     private void OnEnable()
     {
+        // Kills the chain left from an earlier enable, so only one fade runs.
+        group.DOKill();
         group.alpha = 0.4f;
         Appear();
     }

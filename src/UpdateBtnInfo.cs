@@ -45,9 +45,9 @@ public class UpdateBtnInfo
     }
     public void CostFunction()
     {
-        // The power is cut to a whole number before it is multiplied. With baseCoin 100 and
-        // multiple 1.5, level 0 costs 100 · 1 = 100 and level 1 costs 100 · 2 = 200.
-        costCoin = baseCoin * (long)Mathf.Pow(coinMultiple, ItemLevel + 1);
+        // The cost is cut to a whole number after it is multiplied. With baseCoin 100 and
+        // multiple 1.5, level 0 costs 150 and level 1 costs 225.
+        costCoin = (long)(baseCoin * Mathf.Pow(coinMultiple, ItemLevel + 1));
     }
 
 }

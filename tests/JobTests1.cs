@@ -167,11 +167,11 @@ public class JobTests1
         string o = GameRun.RunPlaying(s, "wait 0.3\n" + show + $"click {rows[1]}/btnUpdate\nclick {rows[2]}/btnUpdate\nclick {rows[0]}/btnUpdate\n" +
             $"click {rows[0]}/btnUpdate\nclick {rows[1]}/btnUpdate\nscreen txtAcCoin\n" + show);
         Assert.Equal(new[] { "16$/a", "0.32s/a", "2 h", "17$/a", "0.20s/a", "3 h" }, Texts(o, "txtLevel"));
-        Assert.Equal(new[] { "6.56K", "23.04K", "200", "9.85K", "Max", "400" }, Texts(o, "txtCost"));
+        Assert.Equal(new[] { "6.56K", "23.05K", "200", "9.85K", "Max", "400" }, Texts(o, "txtCost"));
         Assert.Contains("bottomUnChoose [disabled]\n    txtCost text=\"Max\"", o);
         Assert.Contains("[click] " + rows[1] + "/btnUpdate not clicked: button disabled", o);
-        Assert.Equal(3, Regex.Matches(o, @"\[sound\] SoundUpdate").Count);   // the 9,850 coin row with 200 gold plays none
-        Assert.Equal("200", Texts(o, "txtAcCoin").Single());               // 30,000 - 23,040 - 200 - 6,560
+        Assert.Equal(3, Regex.Matches(o, @"\[sound\] SoundUpdate").Count);   // the 9,852 coin row with 174 gold plays none
+        Assert.Equal("174", Texts(o, "txtAcCoin").Single());               // 30,000 - 23,058 - 200 - 6,568
         Assert.Equal(new[] { "16", "15", "1", "3" }, new[] { "3", "4", "8", "OffLineTime" }.Select(k => GameRun.GetPref(s, k)));
     }
 
@@ -186,11 +186,11 @@ public class JobTests1
         Assert.Matches("imgGoods sprite=2\n.*\n.*\n    txtCost text=\"5LV\"", parts[0]); // Blade: grade 5
         Assert.DoesNotContain("Knife1(Clone)", parts[1]);
         Assert.Single(Regex.Matches(o, @"\[ad\] video -2"));                               // Blade's tap showed none
-        Assert.Matches("imgGoods sprite=1\n.*\n.*\n    txtCost text=\"500\"", parts[1]);
+        Assert.Matches("imgGoods sprite=1\n.*\n.*\n    txtCost text=\"700\"", parts[1]);
         Assert.Matches("imgGoods sprite=2\n.*\n.*\n    imgAd\n", parts[1]);
         Assert.Contains("Knife1(Clone)", parts[2]);
         Assert.Equal(new[] { "3.00", "3.00", "3.25" }, Regex.Matches(o, "sprite=1\n  txtLevel text=\"(.*) m/s").Select(m => m.Groups[1].Value));
-        Assert.Equal("500", Texts(o, "txtAcCoin").Single());
+        Assert.Equal("300", Texts(o, "txtAcCoin").Single());
     }
 
     [Fact]
@@ -202,7 +202,7 @@ public class JobTests1
         Assert.DoesNotContain("[ad]", o);
         Assert.Contains("Knife1(Clone)", o);
         Assert.DoesNotContain("Knife2(Clone)", o);
-        Assert.Matches("imgGoods sprite=1\n.*\n.*\n    txtCost text=\"500\"", o);
+        Assert.Matches("imgGoods sprite=1\n.*\n.*\n    txtCost text=\"700\"", o);
         Assert.Matches("imgGoods sprite=2\n.*\n.*\n    imgAd\n", o);
         Assert.Equal("1", GameRun.GetPref(s, "LOCKLEVEL_1"));
     }

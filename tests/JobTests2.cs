@@ -67,10 +67,11 @@ public class JobTests2
         string o = GameRun.RunPlaying(GameRun.NewSave("s", "Gold", "250"),
             "wait 1\nscreen btnSkin\nscreen btnUpdate\nclick btnSkin\nscreen btnSkin\nwait 1\n" +
             "drag UpdateBtnPanel -20\nscreen TagGrade\ndrag UpdateBtnPanel 40\nscreen TagAssist\n" + // at the saw row, the grade section's first
-            "click btnSetting\nwait 1\nscreen btnSetting\ndrag UpdateBtnPanel 700\nscreen TagAssist\nscreen btnSetting\n");
+            "click btnSetting\nwait 1\nscreen btnSetting\ndrag UpdateBtnPanel 1100\nscreen TagAssist\nscreen btnSetting\n");
         Assert.Contains("btnSkin\n  txtSkin text=\"SKIN\"\n  imgNewUpdate\nbtnUpdate\n  txtUpdate text=\"UPGRADE\"\nbtnSkin\n  txtSkin text=\"SKIN\"\nTagGrade sprite=midChoose\n  txt text=\"Grade\"\nTagAssist sprite=midChoose", o);
         Assert.Contains("btnSetting sprite=midChoose\n  txt text=\"Setting\"\n  imgSetLogo sprite=set_Choose\n", o);
-        // from the setting section (not from the grade one) 700 px back is the assist section
+        // the Setting tab brings the setting rows to the right end (row 8 of 13, 220 px a row, 1080 px
+        // in view); 1100 px back is the cube row, in the assist section
         Assert.Contains("TagAssist sprite=midChoose\n  txt text=\"Assist\"\nbtnSetting sprite=midUnChoose", o);
     }
 

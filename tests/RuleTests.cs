@@ -69,10 +69,10 @@ public class RuleTests
     [Fact]
     public void CostValueAndCollectionFormulas()
     {
-        // Cost 100 × ⌊2.5^(level+1)⌋: 2.5 → 2, 6.25 → 6, 15.625 → 15 (not 250, 625, 1562).
-        long[] costs = { 200, 600, 1500 };
+        // Cost ⌊100 × 1.5^(level+1)⌋, the power not cut first: 150, 225, 337 (not 100, 200, 300).
+        long[] costs = { 150, 225, 337 };
         for (int level = 0; level < 3; level++)
-            Assert.Equal(costs[level], Info(9601, level, baseCoin: 100, coinMultiple: 2.5f).costCoin);
+            Assert.Equal(costs[level], Info(9601, level, baseCoin: 100, coinMultiple: 1.5f).costCoin);
 
         GlobalValueMgr g = Singleton<GlobalValueMgr>.Instance;
         g.Init();

@@ -16,6 +16,12 @@ namespace DG.Tweening
             return new Tweener(target, duration, () => from = get(), t => set(Lerp(from, endValue, t)));
         }
 
+        /// <summary>Kills every tween that targets this component; with complete, each jumps to its end first.</summary>
+        public static int DOKill(this Component target, bool complete = false)
+        {
+            return DOTweenComponent.KillAll(target, complete);
+        }
+
         public static Tweener DOAnchorPosY(this RectTransform target, float endValue, float duration)
         {
             return FloatTween(target, () => target.anchoredPosition.y, y =>

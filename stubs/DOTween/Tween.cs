@@ -1,5 +1,5 @@
 // Stand-in for DOTween (DG.Tweening): the tween objects, their settings (OnComplete, SetUpdate,
-// Kill), DOTween.To and the hidden "[DOTween]" object whose Update advances every running tween
+// Kill, DOKill), DOTween.To and the hidden "[DOTween]" object whose Update advances every running tween
 // linearly, frame by frame, on scaled time (or unscaled after SetUpdate(true)).
 using System;
 using System.Collections.Generic;
@@ -126,6 +126,19 @@ namespace DG.Tweening
                 instance = go.AddComponent<DOTweenComponent>();
             }
             tweens.Add(tween);
+        }
+
+        /// <summary>Kills every running tween whose target is target; returns how many.</summary>
+        internal static int KillAll(UnityEngine.Object target, bool complete)
+        {
+            int killed = 0;
+            foreach (Tween tween in tweens.ToArray())
+            {
+                if (!tween.active || !ReferenceEquals(tween.target, target)) continue;
+                tween.Kill(complete);
+                killed++;
+            }
+            return killed;
         }
 
         private void Update()
