@@ -137,7 +137,7 @@ public class BaseUpdateBtn
         txtLevel.gameObject.SetActive(false);
         txtCost.gameObject.SetActive(false);
     }
-    public virtual void RfreshImg()
+    public virtual void RefreshImg()
     {
         
     }

@@ -154,11 +154,11 @@ public class GlobalValueMgr : Singleton<GlobalValueMgr>
     {
         // objs[0] must be a boxed float. A boxed int or double throws InvalidCastException on
         // unboxing.
-        collectionGold = CollectionGoldFuction((float)objs[0]);
-        CoDelegator.Coroutine(CoOpenPanl(collectionGold));
+        collectionGold = CollectionGoldFunction((float)objs[0]);
+        CoDelegator.Coroutine(CoOpenPanel(collectionGold));
 
     }
-    private IEnumerator CoOpenPanl(long gold)
+    private IEnumerator CoOpenPanel(long gold)
     {
         // WaitForSeconds uses scaled time, so the panel never opens while Time.timeScale is 0.
         yield return new WaitForSeconds(0.1f);
@@ -167,7 +167,7 @@ public class GlobalValueMgr : Singleton<GlobalValueMgr>
 
     private void OnCollectionOpen(params object[] objs)
     {
-        collectionGold = CollectionGoldFuction((float)objs[0]);
+        collectionGold = CollectionGoldFunction((float)objs[0]);
         Send.SendMsg(SendType.OpenCollectionBtn, collectionGold);
     }
 
@@ -182,7 +182,7 @@ public class GlobalValueMgr : Singleton<GlobalValueMgr>
         return btnInfo.baseValue + btnInfo.multiplyValue * btnInfo.ItemLevel;
     }
 
-    private long CollectionGoldFuction(float collectTime)
+    private long CollectionGoldFunction(float collectTime)
     {
         float mul = 1.2f;
         // Reward is time × 1.2 × 2.5^grade, truncated. 100 at grade 2 gives 100 × 1.2 × 6.25 =

@@ -43,10 +43,10 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
     private RectTransform btnLevelRT;
     private RectTransform collectionRT;
     private Text txtCoin;
-    private Text txtGtade;
+    private Text txtGrade;
     private Text txtCollectionGold;
     private Text txtDesc;
-    private Text txtAcCoint;
+    private Text txtAcCoin;
 
     //按钮的背景选中图片
     [HideInInspector]
@@ -71,7 +71,7 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
     [HideInInspector]
     public bool isVibrate;
 
-    private Sprite mideLevelSP;
+    private Sprite midLevelSP;
     private Sprite rankSP;
 
     private GameObject itemGO;
@@ -133,18 +133,18 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
         imgOpenCollection = Util.GetChildControl<Image>(gameObject, "btnOpenCollection/imgOpenCollection");
 
         txtCoin = Util.GetChildControl<Text>(gameObject, "txtCoin");
-        txtAcCoint = Util.GetChildControl<Text>(gameObject , "txtAcCoin");
+        txtAcCoin = Util.GetChildControl<Text>(gameObject , "txtAcCoin");
         txtSkin = Util.GetChildControl<Text>(gameObject, "btnSkin/txtSkin");
         txtSpeed = Util.GetChildControl<Text>(gameObject, "btnSpeed/txtSpeed");
         txtUpdate = Util.GetChildControl<Text>(gameObject, "btnUpdate/txtUpdate");
-        txtGtade = Util.GetChildControl<Text>(gameObject, "sliderGrade/txtGrade");
+        txtGrade = Util.GetChildControl<Text>(gameObject, "sliderGrade/txtGrade");
         txtDesc = Util.GetChildControl<Text>(gameObject, "CollectionPanel/txtDesc");
         txtCollectionGold = Util.GetChildControl<Text>(gameObject, "CollectionPanel/txtCollectionGold");
 
         rankSP = Singleton<LocalAssetMgr>.Instance.Load_UISprite("UI/Sprite", "rank");
         soundOnSP = Singleton<LocalAssetMgr>.Instance.Load_UISprite("UI/Sprite", "sound_On");
         soundOffSP = Singleton<LocalAssetMgr>.Instance.Load_UISprite("UI/Sprite", "sound_Off");
-        mideLevelSP = Singleton<LocalAssetMgr>.Instance.Load_UISprite("UI/Sprite", "midLevel");
+        midLevelSP = Singleton<LocalAssetMgr>.Instance.Load_UISprite("UI/Sprite", "midLevel");
         removeADSP = Singleton<LocalAssetMgr>.Instance.Load_UISprite("UI/Sprite", "RemoveAD");
         reStoreSP = Singleton<LocalAssetMgr>.Instance.Load_UISprite("UI/Sprite", "ReStoreAd");
         unRemoveADSP = Singleton<LocalAssetMgr>.Instance.Load_UISprite("UI/Sprite", "UnRemoveAd");
@@ -172,7 +172,7 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
        RefreshUpdateBtn();
        upSliderGO.SetActive(false);
        // CurGrade is zero-based, so grade 0 is shown as level 1.
-       txtGtade.text = "等级: " + (Singleton<GradeMgr>.Instance.CurGrade + 1);
+       txtGrade.text = "等级: " + (Singleton<GradeMgr>.Instance.CurGrade + 1);
        txtCoin.text = Singleton<CurrencyMgr>.Instance.Gold.ToString();
        btnOpenCollection.gameObject.SetActive(false);
 
@@ -219,7 +219,7 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
         Util.AddListener(btnCtrl, EventTriggerType.PointerDown, OnCtrlDown);
         Util.AddListener(btnCtrl, EventTriggerType.PointerUp, OnCtrlUp);
         Util.AddListener(btnCtrl , EventTriggerType.Drag , OnCtrlDrag);
-        Send.RegisterMsg(SendType.CanLevelUp, CanLevelUP);
+        Send.RegisterMsg(SendType.CanLevelUp, OnCanLevelUp);
         Send.RegisterMsg(SendType.ExpChange, OnExpChange);
         Send.RegisterMsg(SendType.SliceSPBox, OnSliceSPBox);
         Send.RegisterMsg(SendType.GoldChange, OnGoldChange);
@@ -246,7 +246,7 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
         Util.RemoveListener(btnCtrl, EventTriggerType.PointerDown, OnCtrlDown);
         Util.RemoveListener(btnCtrl, EventTriggerType.PointerUp, OnCtrlUp);
         Util.RemoveListener(btnCtrl, EventTriggerType.Drag, OnCtrlDrag);
-        Send.UnregisterMsg(SendType.CanLevelUp, CanLevelUP);
+        Send.UnregisterMsg(SendType.CanLevelUp, OnCanLevelUp);
         Send.UnregisterMsg(SendType.ExpChange, OnExpChange);
         Send.UnregisterMsg(SendType.SliceSPBox, OnSliceSPBox);
         Send.UnregisterMsg(SendType.GoldChange, OnGoldChange);
@@ -257,9 +257,9 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
         Send.UnregisterMsg(SendType.OpenCollectionBtn, OnOpenCollectionPanel);
     }
 
-    private void CanLevelUP(params object[] objs)
+    private void OnCanLevelUp(params object[] objs)
     {
-        imgLevelUp.sprite = mideLevelSP;
+        imgLevelUp.sprite = midLevelSP;
         btnLevelUp.enabled = true;
         upSliderGO.SetActive(true);
         // The text tip is shown only for the first two grades, 0 and 1.
@@ -279,10 +279,10 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
     private void OnGoldChange(params object[] objs)
     {
         long aimGold = (long) (objs[1]);
-        // The proxy animates the main coin label toward the new total, while txtAcCoint is set at
+        // The proxy animates the main coin label toward the new total, while txtAcCoin is set at
         // once.
         SingletonMonoBehavior<CurrencyChangeProxy>.Instance.SetTarget(aimGold);
-        txtAcCoint.text = Singleton<ToolMgr>.Instance.AcCoin(aimGold);
+        txtAcCoin.text = Singleton<ToolMgr>.Instance.AcCoin(aimGold);
         for (int i = 0; i < updateBtnList.Count; i++)
         {
             // Each button gets the new total so it can update its image.
@@ -293,7 +293,7 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
     private void OnGradeChange(params object[] objs)
     {
         // Same zero-based offset as OnPreOpen; objs[1] must be a boxed int.
-        txtGtade.text = "等级:" + ((int)objs[1] + 1);
+        txtGrade.text = "等级:" + ((int)objs[1] + 1);
     }
 
     /// <summary>

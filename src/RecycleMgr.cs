@@ -95,7 +95,7 @@ public class RecycleMgr : Singleton<RecycleMgr>
         if (child.tag == "SPBox")
         {
             param = 2;
-            CoDelegator.Coroutine(SlinceSPBox());
+            CoDelegator.Coroutine(CoSliceSPBox());
         }
 
         // Position and tag are read before this line. The child must not be touched after
@@ -118,7 +118,7 @@ public class RecycleMgr : Singleton<RecycleMgr>
         Send.SendMsg(SendType.AddGradeExp, EXP * (int)mul);
     }
 
-    private IEnumerator SlinceSPBox()
+    private IEnumerator CoSliceSPBox()
     {
         // Waits 0.5 s of scaled time, then sends twice the coin yield.
         yield return new WaitForSeconds(0.5f);

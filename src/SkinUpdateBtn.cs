@@ -109,8 +109,8 @@ public class SkinUpdateBtn : BaseUpdateBtn
                     return;
                 }
             }
-            SingletonMonoBehavior<PlatformControl>.Instance.sdkCallBack = SkinUpDateCallBack;
-            // The ad result comes back through SkinUpDateCallBack.
+            SingletonMonoBehavior<PlatformControl>.Instance.sdkCallBack = SkinUpdateCallBack;
+            // The ad result comes back through SkinUpdateCallBack.
             SingletonMonoBehavior<PlatformControl>.Instance.SDKCallBack(-2);
         }
         else
@@ -143,7 +143,7 @@ public class SkinUpdateBtn : BaseUpdateBtn
     /// On ad success the unlock is saved, the level requirement is cleared and both this row and
     /// the next are refreshed; on failure nothing changes.
     /// </summary>
-    public void SkinUpDateCallBack(bool result)
+    public void SkinUpdateCallBack(bool result)
     {
         if (result)
         {

@@ -21,7 +21,7 @@ public class SpeedUpdateBtn : BaseUpdateBtn
     TimeSpan timeSpan;
     bool isADReady;
 
-    Image imgbtnGO;
+    Image imgBtnGO;
 
     public SpeedUpdateBtn(int index, GameObject _btnGO, UpdateBtnInfo _btnInfo,Sprite unChooseSP,Sprite chooseSP) : base(index,_btnGO, _btnInfo, unChooseSP, chooseSP)
     {
@@ -31,7 +31,7 @@ public class SpeedUpdateBtn : BaseUpdateBtn
         timeSpan = new TimeSpan(0,0,_btnInfo.speedTime);
         isUnEnough = false;
 
-        imgbtnGO = _btnGO.GetComponent<Image>(); 
+        imgBtnGO = _btnGO.GetComponent<Image>(); 
 
         imgGoods.sprite = Singleton<LocalAssetMgr>.Instance.Load_UISprite("UI/Sprite", GOODS_NAME + ((int)btnInfo.multiplyValue)); 
         
@@ -62,7 +62,7 @@ public class SpeedUpdateBtn : BaseUpdateBtn
          Send.SendMsg(SendType.SpeedStateChange, new object[] { false }); 
     }
 
-    public override void RfreshImg()
+    public override void RefreshImg()
     {
         if(speedType != SpeedType.NONE)
         {
@@ -129,7 +129,7 @@ public class SpeedUpdateBtn : BaseUpdateBtn
         // once speedType is set above.
         Send.SendMsg(SendType.SpeedUpdate, new object[] { (int)btnInfo.multiplyValue });
         CoSpeed = CoDelegator.Coroutine(CoRecoverSpeed());
-        imgbtnGO.color = new Color32(37, 223, 249, 255);
+        imgBtnGO.color = new Color32(37, 223, 249, 255);
     }
     /// <summary>
     /// Counts whole seconds, e.g. speedTime 90 shows 01:29 after one second and ends at 00:00
@@ -138,9 +138,9 @@ public class SpeedUpdateBtn : BaseUpdateBtn
     IEnumerator CoRecoverSpeed()
     {
         float curTime = 0;
-        int totleSecond = (int)timeSpan.TotalSeconds, time = totleSecond;
+        int totalSecond = (int)timeSpan.TotalSeconds, time = totalSecond;
 
-        while (curTime < totleSecond)
+        while (curTime < totalSecond)
         {
             yield return new WaitForSeconds(1);
             curTime++;
@@ -154,7 +154,7 @@ public class SpeedUpdateBtn : BaseUpdateBtn
         Send.SendMsg(SendType.SpeedUpdate, new object[] { 1 });
         Singleton<UpdateBtnMgr>.Instance.isCanSpeedUp = true;
         speedType = SpeedType.NONE;
-        imgbtnGO.color = new Color32(255, 255, 255, 255);
+        imgBtnGO.color = new Color32(255, 255, 255, 255);
         // Restores the full duration so the idle button shows the same text as at construction.
         txtTime.text = timeSpan.Minutes.ToString("00") + ":" + timeSpan.Seconds.ToString("00");
        

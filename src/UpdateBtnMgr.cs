@@ -72,7 +72,7 @@ public class UpdateBtnMgr : Singleton<UpdateBtnMgr>
         {
             if (item.btnType == BtnType.Speed)
             {
-                item.RfreshImg();
+                item.RefreshImg();
             }
         }
     }
