@@ -80,10 +80,10 @@ public class BaseUpdateBtn
     public virtual void RefreshBtnImg(long curGold)
     {
         // Rows whose world x lies within ±2.3 count as on screen.
-        float postZ = 2.3f;
+        float maxPosX = 2.3f;
         isUnEnough = btnInfo.costCoin > curGold ? true : false;
         imgUpdate.sprite = isUnEnough ? unChooseSP : chooseSP;
-        if(btnGO.transform.position.x >= -postZ && btnGO.transform.position.x <= postZ)
+        if(btnGO.transform.position.x >= -maxPosX && btnGO.transform.position.x <= maxPosX)
         {
             // An on-screen row always sends false and leaves isSendMsg alone, so the true message
             // waits until the row scrolls out.

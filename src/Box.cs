@@ -25,10 +25,10 @@ public class Box : MonoBehaviour
         int foodID = 1001;
         curLevelCount = curLevelCount < MAX_FOOD_INDEX ? curLevelCount : MAX_FOOD_INDEX;
         string randomPath = UnityEngine.Random.Range(foodID, foodID + curLevelCount).ToString();
-        var theMat = Singleton<LocalAssetMgr>.Instance.Load_UISprite("UI/Box", randomPath);
-        if (theMat != null)
+        var theSprite = Singleton<LocalAssetMgr>.Instance.Load_UISprite("UI/Box", randomPath);
+        if (theSprite != null)
         {
-            srBox.sprite = theMat;
+            srBox.sprite = theSprite;
         }
         Util.AddMissingComponent<PolygonCollider2D>(transform);
     }

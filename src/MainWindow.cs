@@ -228,8 +228,8 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
        
         Send.RegisterMsg(SendType.RefreshUpdateBtn, OnRefreshUpdateBtn);
 
-        Send.RegisterMsg(SendType.OpenCollectionPanel, OpenCollectionPanel);
-        Send.RegisterMsg(SendType.OpenCollectionBtn, OnOpenCollectionPanel);
+        Send.RegisterMsg(SendType.OpenCollectionPanel, OnOpenCollectionPanel);
+        Send.RegisterMsg(SendType.OpenCollectionBtn, OnOpenCollectionBtn);
     }
 
     /// <summary>
@@ -253,8 +253,8 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
         Send.UnregisterMsg(SendType.GradeChange, OnGradeChange);
         Send.UnregisterMsg(SendType.ScrollChange, OnScrollChange);
         Send.UnregisterMsg(SendType.RefreshUpdateBtn, OnRefreshUpdateBtn);
-        Send.UnregisterMsg(SendType.OpenCollectionPanel, OpenCollectionPanel);
-        Send.UnregisterMsg(SendType.OpenCollectionBtn, OnOpenCollectionPanel);
+        Send.UnregisterMsg(SendType.OpenCollectionPanel, OnOpenCollectionPanel);
+        Send.UnregisterMsg(SendType.OpenCollectionBtn, OnOpenCollectionBtn);
     }
 
     private void OnCanLevelUp(params object[] objs)
@@ -300,7 +300,7 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
     /// 刷新宝箱界面
     /// </summary>
     /// <param name="objs"></param>
-    private void OpenCollectionPanel(params object[] objs)
+    private void OnOpenCollectionPanel(params object[] objs)
     {
         long sumGold = (long)objs[0];
         // A sum of zero means there is nothing to collect, so the panel is not shown.
@@ -317,7 +317,7 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
 
    
 
-    private void OnOpenCollectionPanel(params object[] objs)
+    private void OnOpenCollectionBtn(params object[] objs)
     {
         isInit = false;
         txtDesc.gameObject.SetActive(false);

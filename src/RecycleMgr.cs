@@ -20,11 +20,11 @@ public class RecycleMgr : Singleton<RecycleMgr>
     private List<float> coinPosList;
     private RefAnim refAnim;
     private const int EXP = 5;
-    private long param;
+    private long multiple;
     public void Init()
     {
         InitMsg();
-        param = 1;
+        multiple = 1;
     }
     public void Clear()
     {
@@ -90,11 +90,11 @@ public class RecycleMgr : Singleton<RecycleMgr>
         GameObject theGold = Singleton<ObjectPool>.Instance.Get("Prop/", "Gold", pool.transform);
         theGold.transform.localEulerAngles = new Vector3(0, 0, -30);
         theGold.transform.position = child.transform.position.x >= 0 ? new Vector3(coinPosList[0], coinPosList[2], -1) : new Vector3(-coinPosList[0], coinPosList[2], -1);
-        param = 1;
+        multiple = 1;
         // Pieces tagged SPBox pay double coins and double experience.
         if (child.tag == "SPBox")
         {
-            param = 2;
+            multiple = 2;
             CoDelegator.Coroutine(CoSliceSPBox());
         }
 
@@ -102,8 +102,8 @@ public class RecycleMgr : Singleton<RecycleMgr>
         // DestroyImmediate.
         UnityEngine.Object.DestroyImmediate(child);
         // With addcoinCount 10, a normal piece pays 10 and a special-box piece pays 20.
-        Send.SendMsg(SendType.AddGold, Singleton<GlobalValueMgr>.Instance.addcoinCount * param);
-        long mul = param;
+        Send.SendMsg(SendType.AddGold, Singleton<GlobalValueMgr>.Instance.addcoinCount * multiple);
+        long mul = multiple;
         Tweener tw = theGold.transform.DOPath(coinPos, 0.5f).SetUpdate(true)
         .OnComplete(() =>
         {

@@ -16,7 +16,7 @@ public class SliceMgr : MonoBehaviour
     private float curSpeedX;
     private float curSpeedY;
     private float curAngle;
-    private SpriteRenderer SR;
+    private SpriteRenderer lightSR;
     private const float SLICE_FORCE = 50;
     List<SpriteSlicer2DSliceInfo> m_SlicedSpriteInfo = new List<SpriteSlicer2DSliceInfo>();
     private RefAnim refAnim;
@@ -34,7 +34,7 @@ public class SliceMgr : MonoBehaviour
         refAnim = RefAnim.cacheMap[Singleton<CameraProxy>.Instance.ID];
         // Indices as used in Move: 0 top, 1 bottom, 2 left, 3 right.
         wallPosList = refAnim.WallPos;
-        SR = Util.GetChildControl<SpriteRenderer>(gameObject, "light");
+        lightSR = Util.GetChildControl<SpriteRenderer>(gameObject, "light");
         arrowSR = Util.GetChildControl<SpriteRenderer>(gameObject, "arrow");
         arrowSR.gameObject.SetActive(false);
     }
@@ -164,14 +164,14 @@ public class SliceMgr : MonoBehaviour
                 return;
             }
             AppearArrowAnim();
-            float num = 20;
+            float halfLength = 20;
 
             // The cut runs 20 units to each side of the blade along its facing, long enough to
             // cross a whole box.
             Ray2D ray = new Ray2D(transform.position, (dirTrans.position - transform.position).normalized);
-            Vector2 target = new Vector3(transform.position.x - ray.direction.x * num, transform.position.y - ray.direction.y * num);
-            Vector2 target1 = ray.origin + ray.direction * num;
-            SpriteSlicer2D.SliceSprite(target, target1, collision.gameObject, true, ref m_SlicedSpriteInfo);
+            Vector2 sliceStart = new Vector3(transform.position.x - ray.direction.x * halfLength, transform.position.y - ray.direction.y * halfLength);
+            Vector2 sliceEnd = ray.origin + ray.direction * halfLength;
+            SpriteSlicer2D.SliceSprite(sliceStart, sliceEnd, collision.gameObject, true, ref m_SlicedSpriteInfo);
 
             if (m_SlicedSpriteInfo.Count > 0)
             {

@@ -9,7 +9,7 @@ public class TagBtnMgr : MonoBehaviour {
 
     private ScrollRect scrollRect;
 
-    private TagBtnType tempType;
+    private TagBtnType lastType;
     private TagBtnType curType;
 
     /// <summary>
@@ -29,7 +29,7 @@ public class TagBtnMgr : MonoBehaviour {
         contentRect = Util.GetChildControl<RectTransform>(gameObject, "Content");
         gridLayout = Util.GetChildControl<GridLayoutGroup>(gameObject, "Content");
         
-        tempType = TagBtnType.None;
+        lastType = TagBtnType.None;
         curType = TagBtnType.None;
     }
 
@@ -80,8 +80,8 @@ public class TagBtnMgr : MonoBehaviour {
         }
 
         // Sends JumpTag only when the section changes, not every frame.
-        if (curType != tempType) {
-            tempType = curType;
+        if (curType != lastType) {
+            lastType = curType;
             Send.SendMsg(SendType.JumpTag, new object[] {curType});
         }
     }

@@ -25,8 +25,8 @@ public class TimeMgr : Singleton<TimeMgr> {
     public void Init() {
         // On the first run the stored time defaults to now, so the offline gap is zero.
         m_lastTime = long.Parse(LocalSave.GetString(LAST_TIME, GetTimeStamp(true).ToString()));
-        long curTime = GetTimeStamp(true);
-        float deltaTime = curTime - LastTime;
+        long nowTime = GetTimeStamp(true);
+        float deltaTime = nowTime - LastTime;
         Send.RegisterMsg(SendType.QuitGame, OnQuitGame);
         //第一次打开游戏不需要计算离线状态
         if (LocalSave.GetInt(AchievementType.GameTimes, 0) == 0) {
@@ -63,13 +63,13 @@ public class TimeMgr : Singleton<TimeMgr> {
     }
 
     /// <summary>
-    /// bflag true gives seconds, false gives milliseconds. Convert.ToInt64 rounds to the nearest
+    /// inSeconds true gives seconds, false gives milliseconds. Convert.ToInt64 rounds to the nearest
     /// value.
     /// </summary>
-    public static long GetTimeStamp(bool bflag = false) {
+    public static long GetTimeStamp(bool inSeconds = false) {
         TimeSpan ts = DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0);
         long ret;
-        if (bflag)
+        if (inSeconds)
             ret = Convert.ToInt64(ts.TotalSeconds);
         else
             ret = Convert.ToInt64(ts.TotalMilliseconds);

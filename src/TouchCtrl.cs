@@ -34,7 +34,7 @@ public class TouchCtrl : MonoBehaviour
 		{
             // Slicing runs only on frames that stored a new point, so a pointer held still adds no
             // cuts.
-            bool m_LastPosSaved = false;
+            bool lastPosSaved = false;
 			m_MouseRecordTimer -= Time.deltaTime;
 			if (m_MouseRecordTimer <= 0)
 			{
@@ -44,7 +44,7 @@ public class TouchCtrl : MonoBehaviour
                 mousePosition.m_Time = Time.time;
 				m_MousePositions.Add(mousePosition);
 				m_MouseRecordTimer = m_MouseRecordInterval;
-                m_LastPosSaved = true;
+                lastPosSaved = true;
 				// Caps the trail at m_MaxMousePositions points, dropping the oldest first.
 				if (m_MousePositions.Count > m_MaxMousePositions)
 				{
@@ -62,7 +62,7 @@ public class TouchCtrl : MonoBehaviour
 				}
 			}
 
-            if (m_LastPosSaved)
+            if (lastPosSaved)
 			{
 				//Loop through all the mose positions and try to slice sprites from the last added mouse position 
 				//to all the previous mouse positions
