@@ -81,7 +81,7 @@ public class BaseUpdateBtn
     {
         // Rows whose world x lies within ±2.3 count as on screen.
         float maxPosX = 2.3f;
-        isUnEnough = btnInfo.costCoin > curGold ? true : false;
+        isUnEnough = btnInfo.costCoin > curGold;
         imgUpdate.sprite = isUnEnough ? unChooseSP : chooseSP;
         if(btnGO.transform.position.x >= -maxPosX && btnGO.transform.position.x <= maxPosX)
         {
@@ -134,8 +134,6 @@ public class BaseUpdateBtn
         rect.anchoredPosition = Vector2.zero;
         rect.sizeDelta = size;
         imgUpdate.sprite = isOpen ? chooseSP : unChooseSP;
-        txtLevel.gameObject.SetActive(false);
-        txtCost.gameObject.SetActive(false);
     }
     public virtual void RefreshImg()
     {

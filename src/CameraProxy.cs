@@ -9,7 +9,7 @@ public class CameraProxy : Singleton<CameraProxy> {
 		sceneCamera = GameObject.Find("Main Camera").GetComponent<Camera>();
 		// Width over height; the branches are tested in order, so each lower band only sees ratios
 		// below the ones above it.
-		float hwRatio = (float)Screen.width / (float)Screen.height;
+		float hwRatio = (float)Screen.width / Screen.height;
 		if (hwRatio >= 0.7f) {
 			sceneCamera.orthographicSize = RefAnim.cacheMap[3].Scale;
 			ID = 3;

@@ -24,7 +24,7 @@ public class CurrencyChangeProxy : SingletonMonoBehavior<CurrencyChangeProxy> {
 				curValue = targetValue;
 			}
 			
-			txtCoin.text = "" + string.Format("{0:N0}", curValue);
+			txtCoin.text = string.Format("{0:N0}", curValue);
 		}
 	}
 

@@ -118,7 +118,7 @@ public class GlobalValueMgr : Singleton<GlobalValueMgr>
     {
         // Coin yield is rounded to the nearest whole coin. Base 1, multiply 0.6 and level 3 give
         // 2.8, which rounds to 3.
-        addcoinCount = (long)Mathf.RoundToInt(ValueFunction((UpdateBtnInfo)objs[0]));
+        addcoinCount = Mathf.RoundToInt(ValueFunction((UpdateBtnInfo)objs[0]));
     }
 
     private void OnUpdateCube(params object[] objs)

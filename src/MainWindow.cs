@@ -312,7 +312,7 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
         isInit = true;
         txtDesc.gameObject.SetActive(true);
         collectionGO.SetActive(true);
-        txtCollectionGold.text =string.Empty+ Singleton<ToolMgr>.Instance.AcCoin(sumGold);
+        txtCollectionGold.text = Singleton<ToolMgr>.Instance.AcCoin(sumGold);
     }
 
    
@@ -323,7 +323,7 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
         txtDesc.gameObject.SetActive(false);
         // objs[0] must be a boxed long; the amount is prefilled so the panel is ready when the key
         // button is tapped.
-        txtCollectionGold.text = string.Empty+Singleton<ToolMgr>.Instance.AcCoin((long)objs[0]);
+        txtCollectionGold.text = Singleton<ToolMgr>.Instance.AcCoin((long)objs[0]);
 
         if (Singleton<GlobalValueMgr>.Instance.IsVibrate)
         {
@@ -465,56 +465,46 @@ public class MainWindow : BaseWindowWrapper<MainWindow>
             switch (Singleton<UpdateBtnMgr>.Instance.btnInfoList[i].btnType)
             {
                 case BtnType.CoinUpdateBtn: 
-                    Creator creator = new CoinBtnFactory();
-                    baseUpdateBtn = creator.CreateGradeBtn(i , go , Singleton<UpdateBtnMgr>.Instance.btnInfoList[i] , bottomBtnUnChooseSP , bottomBtnChooseSP);
+                    baseUpdateBtn = new CoinBtnFactory().CreateGradeBtn(i , go , Singleton<UpdateBtnMgr>.Instance.btnInfoList[i] , bottomBtnUnChooseSP , bottomBtnChooseSP);
                     assistBtnCount++;
                     break;
                 case BtnType.CubeUpdateBtn:
-                    Creator creator1 = new CubeBtnFactory();
-                    baseUpdateBtn = creator1.CreateGradeBtn(i , go , Singleton<UpdateBtnMgr>.Instance.btnInfoList[i] , bottomBtnUnChooseSP , bottomBtnChooseSP);
+                    baseUpdateBtn = new CubeBtnFactory().CreateGradeBtn(i , go , Singleton<UpdateBtnMgr>.Instance.btnInfoList[i] , bottomBtnUnChooseSP , bottomBtnChooseSP);
                     assistBtnCount++;
                     break;
                 case BtnType.Skin:
-                    Creator creator2 = new SkinBtnFactory();
-                    baseUpdateBtn = creator2.CreateGradeBtn(i , go , Singleton<UpdateBtnMgr>.Instance.btnInfoList[i] , bottomBtnUnChooseSP , bottomBtnChooseSP);
+                    baseUpdateBtn = new SkinBtnFactory().CreateGradeBtn(i , go , Singleton<UpdateBtnMgr>.Instance.btnInfoList[i] , bottomBtnUnChooseSP , bottomBtnChooseSP);
                     gradeBtnCount++;
                     break;
                 case BtnType.OffLineUpdateBtn:
-                    Creator creator3 = new OffLineBtnFactory();
-                    baseUpdateBtn = creator3.CreateGradeBtn(i , go , Singleton<UpdateBtnMgr>.Instance.btnInfoList[i] , bottomBtnUnChooseSP , bottomBtnChooseSP);
+                    baseUpdateBtn = new OffLineBtnFactory().CreateGradeBtn(i , go , Singleton<UpdateBtnMgr>.Instance.btnInfoList[i] , bottomBtnUnChooseSP , bottomBtnChooseSP);
                     gradeBtnCount++;
                     break;
                 case BtnType.Speed:
-                    Creator creator4 = new SpeedBtnFactory();
-                    baseUpdateBtn = creator4.CreateGradeBtn(i , go , Singleton<UpdateBtnMgr>.Instance.btnInfoList[i] , bottomBtnUnChooseSP , bottomBtnChooseSP);
+                    baseUpdateBtn = new SpeedBtnFactory().CreateGradeBtn(i , go , Singleton<UpdateBtnMgr>.Instance.btnInfoList[i] , bottomBtnUnChooseSP , bottomBtnChooseSP);
                     speedBtnCount ++;
                     break;
                 case BtnType.Vibrate:
-                    Creator creator5 = new VibrateBtnFactory();
                     // Setting buttons get their own off and on sprites instead of the shared
                     // bottom-bar images.
-                    baseUpdateBtn = creator5.CreateGradeBtn(i, go, Singleton<UpdateBtnMgr>.Instance.btnInfoList[i], vibrateOffSP, vibrateOnSP);
+                    baseUpdateBtn = new VibrateBtnFactory().CreateGradeBtn(i, go, Singleton<UpdateBtnMgr>.Instance.btnInfoList[i], vibrateOffSP, vibrateOnSP);
                     settingBtnCount ++;
                     break;
                 case BtnType.Sound:
-                    Creator creator7 = new SoundBtnFactory();
-                    baseUpdateBtn = creator7.CreateGradeBtn(i, go, Singleton<UpdateBtnMgr>.Instance.btnInfoList[i], soundOffSP , soundOnSP);
+                    baseUpdateBtn = new SoundBtnFactory().CreateGradeBtn(i, go, Singleton<UpdateBtnMgr>.Instance.btnInfoList[i], soundOffSP , soundOnSP);
                     settingBtnCount ++; 
                     break;
                 case BtnType.Rank:
-                    Creator creator9 = new RankBtnFactory();
                     // Rank uses one sprite for both states, so it never changes look.
-                    baseUpdateBtn = creator9.CreateGradeBtn(i , go , Singleton<UpdateBtnMgr>.Instance.btnInfoList[i] , rankSP , rankSP);
+                    baseUpdateBtn = new RankBtnFactory().CreateGradeBtn(i , go , Singleton<UpdateBtnMgr>.Instance.btnInfoList[i] , rankSP , rankSP);
                     settingBtnCount ++;
                     break;
                 case BtnType.RemoveAd:
-                    Creator creator6 = new RemoveADFactory();
-                    baseUpdateBtn = creator6.CreateGradeBtn(i, go, Singleton<UpdateBtnMgr>.Instance.btnInfoList[i], unRemoveADSP, removeADSP);
+                    baseUpdateBtn = new RemoveADFactory().CreateGradeBtn(i, go, Singleton<UpdateBtnMgr>.Instance.btnInfoList[i], unRemoveADSP, removeADSP);
                     settingBtnCount ++;
                     break;
                 case BtnType.ReStore:
-                    Creator creator8 = new ReStoreBtnFactory();
-                    baseUpdateBtn = creator8.CreateGradeBtn(i, go, Singleton<UpdateBtnMgr>.Instance.btnInfoList[i], unRestoreSP, reStoreSP);
+                    baseUpdateBtn = new ReStoreBtnFactory().CreateGradeBtn(i, go, Singleton<UpdateBtnMgr>.Instance.btnInfoList[i], unRestoreSP, reStoreSP);
                     settingBtnCount ++;
                     break;
             }

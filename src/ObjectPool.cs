@@ -37,7 +37,7 @@ public class ObjectPool : Singleton<ObjectPool>
     /// </summary>
     public GameObject Return(GameObject o)
     {
-        string prefabName = o.gameObject.name;
+        string prefabName = o.name;
         if (!poolDic.ContainsKey(prefabName))
         {
             poolDic[prefabName] = new ArrayList() { o };

@@ -74,7 +74,7 @@ public class RecycleMgr : Singleton<RecycleMgr>
             UnityEngine.Object.Destroy(child.GetComponent<Rigidbody2D>());
             // SetUpdate(true) runs the tween on unscaled time. A piece at x = 0 takes the right
             // path.
-            Tweener tw = child.transform.DOPath(child.transform.position.x >= 0 ? childPosR : childPosL, 0.5f).
+            child.transform.DOPath(child.transform.position.x >= 0 ? childPosR : childPosL, 0.5f).
                 SetUpdate(true).OnComplete(() =>
                 {
                     ReturnChild(child);
@@ -104,7 +104,7 @@ public class RecycleMgr : Singleton<RecycleMgr>
         // With addcoinCount 10, a normal piece pays 10 and a special-box piece pays 20.
         Send.SendMsg(SendType.AddGold, Singleton<GlobalValueMgr>.Instance.addcoinCount * multiple);
         long mul = multiple;
-        Tweener tw = theGold.transform.DOPath(coinPos, 0.5f).SetUpdate(true)
+        theGold.transform.DOPath(coinPos, 0.5f).SetUpdate(true)
         .OnComplete(() =>
         {
             ReturnGold(theGold, mul);

@@ -185,9 +185,8 @@ public class SliceMgr : MonoBehaviour
                         GameObject slicer = m_SlicedSpriteInfo[i].ChildObjects[j];
                         slicer.AddComponent<SliceChildProxy>();
                         slicer.GetComponent<Rigidbody2D>().AddForce(dir * SLICE_FORCE);
-                        GameObject obj = m_SlicedSpriteInfo[i].ChildObjects[j];
-                        Send.SendMsg(SendType.RecycleChild, new object[] { obj });
-                        Vector3 vector3 = obj.transform.position;
+                        Send.SendMsg(SendType.RecycleChild, new object[] { slicer });
+                        Vector3 vector3 = slicer.transform.position;
                         // z = -1 draws the pieces in front of the boxes.
                         vector3.z = -1;
                         m_SlicedSpriteInfo[i].ChildObjects[j].transform.position = vector3;

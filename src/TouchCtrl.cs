@@ -38,8 +38,7 @@ public class TouchCtrl : MonoBehaviour
 			m_MouseRecordTimer -= Time.deltaTime;
 			if (m_MouseRecordTimer <= 0)
 			{
-				MousePosition mousePosition;
-                mousePosition = new MousePosition();
+				MousePosition mousePosition = new MousePosition();
                 mousePosition.m_WorldPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
                 mousePosition.m_Time = Time.time;
 				m_MousePositions.Add(mousePosition);
