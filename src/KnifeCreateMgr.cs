@@ -66,7 +66,7 @@ public class KnifeCreateMgr : Singleton<KnifeCreateMgr>
 
     private int GetDir()
     {
-        return dirArray[UnityEngine.Random.Range(0, 2)];
+        return dirArray[UnityEngine.Random.Range(0, dirArray.Length)];
     }
 
 

@@ -21,7 +21,7 @@ public class SkinUpdateBtn : BaseUpdateBtn
             unLockLevel = 0;
         }
         // Saves the unlock only when the grade is strictly above the level; an equal grade still
-        // counts as unlocked at line 646 but is saved later in RefreshBtnInfo.
+        // counts as unlocked in the skinState line below but is saved later in RefreshBtnInfo.
         if (unLockLevel < Singleton<UpdateBtnMgr>.Instance.curGrade)
         {
             PlayerPrefs.SetInt("LOCKLEVEL_" + prefabID, 1);

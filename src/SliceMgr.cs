@@ -180,7 +180,7 @@ public class SliceMgr : MonoBehaviour
                     for (int j = 0, count1 = m_SlicedSpriteInfo[i].ChildObjects.Count; j < count1; j++)
                     {
                         // Both parts are positive, so every piece is pushed up and to the right.
-                        Vector2 dir = new Vector2(Random.Range(5, MAX_FORCE), Random.Range(5, MAX_FORCE));
+                        Vector2 dir = new Vector2(Random.Range(MINI_FORCE, MAX_FORCE), Random.Range(MINI_FORCE, MAX_FORCE));
                         dir.Normalize();
                         GameObject slicer = m_SlicedSpriteInfo[i].ChildObjects[j];
                         slicer.AddComponent<SliceChildProxy>();
